@@ -6,15 +6,17 @@ namespace ConstructorMap_implementation______
 {
 	public sealed partial class BeginEndMatrixArray : System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<ConstructorMap.begin_and_end_matrix>
 	{
+		public ConstructorMap.begin_and_end_matrix[] NullBasedArray;
+
 		/// <summary>
-		/// Builds three entries and calls dq on each so none is left in its default state.
+		/// Builds three entries and calls Reset on each so none is left in its default state.
 		/// </summary>
 		public BeginEndMatrixArray()
 		{
 			NullBasedArray = new ConstructorMap.begin_and_end_matrix[3];
 			for (int i = 0; i < 3; ++i)
 			{
-				NullBasedArray[i].dq();
+				NullBasedArray[i].Reset();
 			}
 		}
 
@@ -55,27 +57,29 @@ namespace ConstructorMap_implementation______
 
 	public sealed partial class MapArray : System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<ConstructorMap.TileEntry>
 	{
+		public ConstructorMap.TileEntry[] NullBasedArray;
+
 		/// <summary>
-		/// Holds 1500 tile entries; each is set up with dl before use.
+		/// Holds 1500 tile entries; each is set up with EnsureName before use.
 		/// </summary>
 		public MapArray()
 		{
 			NullBasedArray = new ConstructorMap.TileEntry[1500];
 			for (int i = 0; i < 1500; ++i)
 			{
-				NullBasedArray[i].dl();
+				NullBasedArray[i].EnsureName();
 			}
 		}
 
 		/// <summary>
-		/// Copies every tile through dm instead of a plain array copy.
+		/// Copies every tile through Clone instead of a plain array copy.
 		/// </summary>
 		public MapArray Clone()
 		{
 			MapArray copy = new MapArray();
 			for (int i = 0; i < 1500; ++i)
 			{
-				copy.NullBasedArray[i] = NullBasedArray[i].dm();
+				copy.NullBasedArray[i] = NullBasedArray[i].Clone();
 			}
 			return copy;
 		}
@@ -91,8 +95,8 @@ namespace ConstructorMap_implementation______
 
 		internal void set_val(int left, ConstructorMap.TileEntry right)
 		{
-			// Writes through dn on the existing entry rather than replacing it.
-			NullBasedArray[left - 1].dn(right);
+			// Writes through CopyFrom on the existing entry rather than replacing it.
+			NullBasedArray[left - 1].CopyFrom(right);
 		}
 
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()

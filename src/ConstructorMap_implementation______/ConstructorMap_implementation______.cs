@@ -20,6 +20,8 @@ namespace ConstructorMap_implementation______
 		//Пауза
 		public static bool pause;
 		
+		public static MapArray Tiles;
+		public static BeginEndMatrixArray tP_path;
 		public static int nextLine, nextNT, chTile;
 		public static bool isVertical;
 		public static bool doMap, addT;
@@ -45,6 +47,7 @@ namespace ConstructorMap_implementation______
 			// nextNT-1 after the increment.
 			nextNT = 8;
 			chTile = 0;
+			GraphABC.GraphABC.OnKeyDown -= keydown;
 			GraphABC.GraphABC.OnKeyDown += keydown;
 			ReadListName();
 			Array.Resize(ref TilePicture, allTile.Length);

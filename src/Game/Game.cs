@@ -53,6 +53,14 @@ namespace Game
 		/// </summary>
 		public static string ChPlayer;
 		public static bool initialized;
+		public static MapNameArray mapName;
+
+		public static void Main()
+		{
+			InitializeRuntime();
+			LoadMapNames();
+			RunMainMenu();
+		}
 
 		public static void MouseDown(int x, int y, int mb)
 		{
@@ -324,9 +332,9 @@ namespace Game
 				PABCExtensions_implementation______.PABCExtensions_implementation______.ef();
 				__RedirectIOMode_implementation______.__RedirectIOMode_implementation______.eg();
 				GraphABCHelper_implementation______.GraphABCHelper_implementation______.eh();
-				GraphABC_implementation______.GraphABC_implementation______.ei();
-				LoadTextures_implementation______.LoadTextures_implementation______.ek();
-				PAWN_implementation______.PAWN_implementation______.el();
+				GraphABC_implementation______.GraphABC_implementation______.InvokeModuleInit();
+				LoadTextures_implementation______.LoadTextures_implementation______.ResizeSpriteArrays();
+				PAWN_implementation______.PAWN_implementation______.ReservedPawnStep();
 				ConstructorMap_implementation______.ConstructorMap_implementation______.ResetState();
 				LoadMap_implementation______.LoadMap_implementation______.ResetLoadState();
 				PlayGame_implementation______.PlayGame_implementation______.Placeholder();

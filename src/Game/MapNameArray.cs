@@ -6,6 +6,8 @@ namespace Game
 {
 	public sealed partial class MapNameArray : System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<string>
 	{
+		public string[] NullBasedArray;
+
 		/// <summary>
 		/// All five level names start as empty strings, so no entry is ever null.
 		/// </summary>

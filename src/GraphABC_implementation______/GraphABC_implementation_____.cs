@@ -241,6 +241,9 @@ namespace GraphABC_implementation______
 	    }
 	}
 	
+	public delegate void PanelHideCallback();
+	public delegate void ReadlnHideCallback();
+
 	public class GraphABCModuleAttribute : System.Attribute
 	{
 	    public GraphABCModuleAttribute()

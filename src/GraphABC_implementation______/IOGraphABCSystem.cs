@@ -45,7 +45,7 @@ public class IOGraphABCSystem : IOStandardSystem
 		if (GraphABC_implementation______.readbuffer.Length == 0)
 		{
 			object[] args = new object[0];
-			GraphABC_implementation______.IOPanel.Invoke(new ag(GraphABC_implementation______.SetIOPanelVisible), args);
+			GraphABC.GraphABC.MainForm().Invoke(new ag(GraphABC_implementation______.SetIOPanelVisible), args);
 			GraphABC_implementation______.MainThread.Suspend();
 		}
 		char result = GraphABC_implementation______.readbuffer[0];
@@ -58,7 +58,7 @@ public class IOGraphABCSystem : IOStandardSystem
 		if (GraphABC_implementation______.readbuffer.Length == 0)
 		{
 			object[] args = new object[0];
-			GraphABC_implementation______.IOPanel.Invoke(new ah(GraphABC_implementation______.SetIOPanelVisible), args);
+			GraphABC.GraphABC.MainForm().Invoke(new ah(GraphABC_implementation______.SetIOPanelVisible), args);
 			GraphABC_implementation______.MainThread.Suspend();
 		}
 		return (int)GraphABC_implementation______.readbuffer[0];
@@ -188,4 +188,6 @@ public class IOGraphABCSystem : IOStandardSystem
 		}
 	}
 }
+public delegate void ag();
+public delegate void ah();
 }

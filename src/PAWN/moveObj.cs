@@ -61,11 +61,10 @@ namespace PAWN
             this.toY = toY;
             image = new GraphABC.Picture(name);
             this.state = state;
-            // movementX always starts at +5, whichever side toX is on. movementY takes the sign of
-            // the direction toward toY.
+            // movementX and movementY start at 5 with the sign of the direction toward toX and toY.
             if (this.x != this.toX)
             {
-                movementX = 5;
+                movementX = this.x < this.toX ? 5 : -5;
             }
             else
             {
@@ -328,7 +327,7 @@ namespace ConstructorMap
 }
 namespace LoadMap
 {
-    public struct map
+    public struct LoadTile
     {
         public string name;
         public byte state;
@@ -348,9 +347,9 @@ namespace LoadMap
         /// Same field-by-field copy as TileEntry.Clone, so the two structs must keep matching
         /// fields.
         /// </summary>
-        public map Clone()
+        public LoadTile Clone()
         {
-            map result = default(map);
+            LoadTile result = default(LoadTile);
             result.EnsureName();
             result.name = this.name;
             result.state = this.state;
@@ -364,7 +363,7 @@ namespace LoadMap
             return result;
         }
 
-        public void CopyFrom(map a)
+        public void CopyFrom(LoadTile a)
         {
             name = a.name;
             state = a.state;

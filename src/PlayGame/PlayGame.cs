@@ -31,13 +31,15 @@ namespace PlayGame
         public static char MoveState;// Для анимации бега (Wight\Stay)
         public static byte whatTile;
         /// <summary>
-        /// Call this once only. Each call subscribes the key handlers again, so a second call would
-        /// make every key press run twice.
+        /// Runs at every Play from the menu. The key handlers are taken off before they are added, so
+        /// each key press runs them once however often this is called.
         /// </summary>
         public static void Start_Initialization()
         {
             // Загрузка данных которые нужны только один раз
+            GraphABC.GraphABC.OnKeyDown -= PlayGame_implementation______.PlayGame_implementation______.keydown;
             GraphABC.GraphABC.OnKeyDown += PlayGame_implementation______.PlayGame_implementation______.keydown;
+            GraphABC.GraphABC.OnKeyUp -= PlayGame_implementation______.PlayGame_implementation______.keyup;
             GraphABC.GraphABC.OnKeyUp += PlayGame_implementation______.PlayGame_implementation______.keyup;
             // Создание объекта-игрока
             startX = 100; startY = 600;
