@@ -40,8 +40,9 @@ public class IOGraphABCSystem : IOStandardSystem
 	}
 	public override char read_symbol()
 	{
-		// With nothing buffered, the IO panel is shown through Invoke and the main thread
-		// suspends. Indexing [0] below relies on the buffer holding input once it resumes.
+		// With nothing buffered, the IO panel is shown through the form's Invoke (the hidden
+		// panel has no window handle of its own yet) and the main thread suspends. Indexing [0]
+		// below relies on the buffer holding input once it resumes.
 		if (GraphABC_implementation______.readbuffer.Length == 0)
 		{
 			object[] args = new object[0];
