@@ -27,7 +27,8 @@ public class StartTests
 				Assert.Equal(0, Run("timeout", "30 xdotool search --sync --onlyvisible --name \"^My Game$\""));
 				System.Threading.Thread.Sleep(1000);
 				Assert.False(game.HasExited);
-				Run("xdotool", "mousemove 600 500 sleep 0.3 mousedown 1 sleep 0.1 mouseup 1");
+				// Over the tests' own window, if it is there: Exit at (600, 500) in the game's.
+				Run("xdotool", "search --onlyvisible --name \"^My Game$\" windowraise mousemove --window %1 600 500 sleep 0.3 mousedown 1 sleep 0.1 mouseup 1");
 				Assert.True(game.WaitForExit(15000), "the game did not end");
 			}
 			finally
