@@ -24,7 +24,8 @@ namespace GraphABC
 		public static Action<int> OnKeyDown, OnKeyUp;
 
 		/// <summary>
-		/// Starts the window on its own thread and returns once it is up.
+		/// Starts the window on its own thread and returns once it is up: shown, and the showing
+		/// handled on its thread, so that a size or place set next is not undone by the showing.
 		/// </summary>
 		public static void InitGraphABC()
 		{
@@ -33,9 +34,15 @@ namespace GraphABC
 			Impl.MainFormThread.IsBackground = true;
 			Impl.MainFormThread.SetApartmentState(ApartmentState.STA);
 			Impl.MainFormThread.Start();
-			while (!Impl.StartIsComplete || !Impl._MainForm.IsHandleCreated)
+			while (!Shown)
 				Thread.Sleep(10);
+			OnFormThread(() => { });
 		}
+
+		/// <summary>
+		/// Set on the form's thread once the form has been shown (see ABCControl.OnParentChanged).
+		/// </summary>
+		internal static volatile bool Shown;
 
 		public static Form MainForm()
 		{
@@ -108,10 +115,18 @@ namespace GraphABC
 			TextOut(x, y, n.ToString());
 		}
 
+		/// <summary>
+		/// The width counts trailing spaces, so that text written in pieces goes on where the last
+		/// piece ended.
+		/// </summary>
 		public static int TextWidth(string s)
 		{
-			lock (Impl.ControlCanvas)
-				return (int)Math.Ceiling(Impl.BackGraphics.MeasureString(s, Impl._Font.NETFont, PointF.Empty, StringFormat.GenericTypographic).Width);
+			using (StringFormat format = new StringFormat(StringFormat.GenericTypographic))
+			{
+				format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+				lock (Impl.ControlCanvas)
+					return (int)Math.Ceiling(Impl.BackGraphics.MeasureString(s, Impl._Font.NETFont, PointF.Empty, format).Width);
+			}
 		}
 
 		public static int TextHeight(string s)
@@ -249,6 +264,15 @@ namespace GraphABC
 			Size = new Size(w, h);
 			Dock = DockStyle.Fill;
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.Opaque | ControlStyles.Selectable, true);
+		}
+
+		/// <summary>
+		/// The form that the canvas is put on, before it runs, tells when it has been shown.
+		/// </summary>
+		protected override void OnParentChanged(EventArgs e)
+		{
+			base.OnParentChanged(e);
+			((Form)Parent).Shown += (sender, args) => GraphABC.Shown = true;
 		}
 
 		/// <summary>

@@ -20,6 +20,9 @@ public class TextIOTests
 		Impl.writecoords = new Point(1, 1);
 		io.write("Hello");
 		Assert.Equal(new Point(GraphABC.GraphABC.TextWidth("Hello"), 1), Impl.writecoords);
+		Impl.writecoords = new Point(1, 1);
+		io.write("Hello ");
+		Assert.True(Impl.writecoords.X > GraphABC.GraphABC.TextWidth("Hello"), "a trailing space moves the cursor on");
 		io.writeln();
 		int line = GraphABC.GraphABC.TextHeight("a") - 1;
 		Assert.Equal(new Point(1, 1 + line), Impl.writecoords);
