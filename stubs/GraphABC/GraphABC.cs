@@ -24,8 +24,8 @@ namespace GraphABC
 		public static Action<int> OnKeyDown, OnKeyUp;
 
 		/// <summary>
-		/// Starts the window on its own thread and returns once it is up: shown, and the showing
-		/// handled on its thread, so that a size or place set next is not undone by the showing.
+		/// Starts the window on its own thread and returns once it has been shown, so that a size or
+		/// place set next is not undone by the showing.
 		/// </summary>
 		public static void InitGraphABC()
 		{
@@ -36,7 +36,6 @@ namespace GraphABC
 			Impl.MainFormThread.Start();
 			while (!Shown)
 				Thread.Sleep(10);
-			OnFormThread(() => { });
 		}
 
 		/// <summary>
@@ -116,17 +115,15 @@ namespace GraphABC
 		}
 
 		/// <summary>
-		/// The width counts trailing spaces, so that text written in pieces goes on where the last
-		/// piece ended.
+		/// Text is measured with its trailing spaces, so that text written in pieces goes on where
+		/// the last piece ended.
 		/// </summary>
+		private static readonly StringFormat MeasureFormat = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormat.GenericTypographic.FormatFlags | StringFormatFlags.MeasureTrailingSpaces };
+
 		public static int TextWidth(string s)
 		{
-			using (StringFormat format = new StringFormat(StringFormat.GenericTypographic))
-			{
-				format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
-				lock (Impl.ControlCanvas)
-					return (int)Math.Ceiling(Impl.BackGraphics.MeasureString(s, Impl._Font.NETFont, PointF.Empty, format).Width);
-			}
+			lock (Impl.ControlCanvas)
+				return (int)Math.Ceiling(Impl.BackGraphics.MeasureString(s, Impl._Font.NETFont, PointF.Empty, MeasureFormat).Width);
 		}
 
 		public static int TextHeight(string s)
