@@ -52,7 +52,7 @@ public static void CreateMap(ref string mapName)
 	        ConstructorMap_implementation______.ConstructorMap_implementation______.Tiles.NullBasedArray[6].state = 5;
 	        ConstructorMap_implementation______.ConstructorMap_implementation______.Tiles.NullBasedArray[6].w = 50;
 	        ConstructorMap_implementation______.ConstructorMap_implementation______.Tiles.NullBasedArray[6].h = 50;
-	        ConstructorMap_implementation______.ConstructorMap_implementation______.Tiles.NullBasedArray[5].toX = 0;
+	        ConstructorMap_implementation______.ConstructorMap_implementation______.Tiles.NullBasedArray[6].toX = 0;
 	        ConstructorMap_implementation______.ConstructorMap_implementation______.Tiles.NullBasedArray[6].toY = 700;
 	        ConstructorMap_implementation______.ConstructorMap_implementation______.Tiles.NullBasedArray[6].forDraw = 43;
 	        

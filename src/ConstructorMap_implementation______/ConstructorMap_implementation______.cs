@@ -100,10 +100,10 @@ namespace ConstructorMap_implementation______
 				case 39:
 					offsetX += 50;
 					break;
-				// Backspace steps back one slot. The guard stops nextNT at 0, but the other cases
-				// then index nextNT-1 = -1.
+				// Backspace steps back one slot. The guard stops nextNT at 1, so the other cases'
+				// nextNT-1 stays a slot.
 				case 8:
-					if(nextNT >= 1)
+					if(nextNT > 1)
 						nextNT -= 1;
 					break;
 				// In palette mode D cycles right within the current row and wraps from last to
@@ -224,7 +224,7 @@ namespace ConstructorMap_implementation______
 									else
 									{
 										Tiles.NullBasedArray[nextNT - 1].toX = Tiles.NullBasedArray[nextNT - 1].x;
-										Tiles.NullBasedArray[nextNT - 1].toX = Tiles.NullBasedArray[nextNT - 1].x;
+										Tiles.NullBasedArray[nextNT - 1].toY = Tiles.NullBasedArray[nextNT - 1].y;
 									}
 								}
 							}

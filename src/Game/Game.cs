@@ -34,7 +34,7 @@ namespace Game
 		public static int mouseY;
 		/// <summary>
 		/// 1 while a mouse button is held, 0 after release; screens read this as a click each
-		/// frame, so one long press can trigger more than one screen in a row.
+		/// frame, so ChoiseMap and ChoisePlayer wait for the click that opened them to be released.
 		/// </summary>
 		public static int clickMouse;
 		public static int resolutionX;
@@ -121,6 +121,7 @@ namespace Game
 			Picture TOY = new Picture(@"Data\MainWindow\Toy.png");
 			Picture DjetPlayer = new Picture(@"Data\Players\dog\Run (7).png");
 			Picture ToyPlayer = new Picture(@"Data\Players\cat\Run (7).png");
+			while (clickMouse == 1) PABCSystem.PABCSystem.Sleep(10);
 			while (exitgame)
 			{
 				background.Draw(0, 0);
@@ -168,9 +169,9 @@ namespace Game
 			Picture Map3 = new Picture(@"Data\MainWindow\PictureMapList\M3.png");
 			Picture Map4 = new Picture(@"Data\MainWindow\PictureMapList\M4.png");
 			Picture Map5 = new Picture(@"Data\MainWindow\PictureMapList\M5.png");
-			// The pause lets the click that opened this screen pass before the loop starts reading
+			// The wait lets the click that opened this screen pass before the loop starts reading
 			// clickMouse.
-			PABCSystem.PABCSystem.Sleep(100);
+			while (clickMouse == 1) PABCSystem.PABCSystem.Sleep(10);
 			while (exitgame)
 			{
 				background.Draw(0, 0);

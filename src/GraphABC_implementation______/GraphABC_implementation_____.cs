@@ -75,6 +75,7 @@ namespace GraphABC_implementation______
 	        // transform are saved here and copied onto the new one.
 	        System.Drawing.Drawing2D.SmoothingMode a = MainGraphics.SmoothingMode;
 	        System.Drawing.Drawing2D.Matrix b = MainGraphics.Transform;
+	        MainGraphics.Dispose();
 	        MainGraphics = System.Drawing.Graphics.FromHwnd(ControlCanvas.Handle);
 	        MainGraphics.Transform = b;
 	        MainGraphics.SmoothingMode = a;

@@ -111,7 +111,7 @@ public class IOGraphABCSystem : IOStandardSystem
 				int width = GraphABC.GraphABC.TextWidth(s);
 				int num = GraphABC.GraphABC.Window().Width - GraphABC_implementation______.writecoords.X;
 				int num2;
-				if (num == 0)
+				if (num <= 0)
 				{
 					num2 = 0;
 				}

@@ -103,7 +103,7 @@ namespace PAWN
             int num = tileObj.Length - 1;
             for (int i = 0; i <= num; i++)
             {
-                if (tileObj[i].state < 5 && x + (double)width > tileObj[i].x && x < tileObj[i].x + (double)tileObj[i].width && y + (double)height > tileObj[i].y && y < tileObj[i].y + (double)tileObj[i].height - (double)tileObj[i].height)
+                if (tileObj[i].state < 5 && x + (double)width > tileObj[i].x && x < tileObj[i].x + (double)tileObj[i].width && y + (double)height > tileObj[i].y && y < tileObj[i].y + (double)tileObj[i].height)
                 {
                     // Snaps the object flush against the side it was moving into.
                     if (dir == 1 && movementX > 0.0)

@@ -106,6 +106,7 @@ public class EditorTests
 	[InlineData(3, false, 100, 550)]
 	[InlineData(4, false, 150, 600)]
 	[InlineData(0, false, 130, 600)]
+	[InlineData(5, false, 100, 600)]
 	public void Space_fixes_a_placed_tile_s_path_by_its_state(byte state, bool isVertical, double toX, double toY)
 	{
 		C.nextNT = 9;
@@ -175,7 +176,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void Backspace_takes_the_last_tile_back_and_stops_at_none()
+	public void Backspace_takes_the_last_tile_back_and_stops_at_the_first()
 	{
 		C.starting_initialization();
 		C.Tiles.NullBasedArray[7] = new TileEntry { name = "", state = 5, x = 0, y = 550, w = 200, h = 150 };
@@ -190,9 +191,10 @@ public class EditorTests
 		Assert.Equal(1, C.Tiles.NullBasedArray[8].forDraw);
 		Assert.Equal(200, C.Tiles.NullBasedArray[8].x);
 		C.keydown(32);
-		C.nextNT = 0;
+		C.nextNT = 1;
 		C.keydown(8);
-		Assert.Equal(0, C.nextNT);
+		Assert.Equal(1, C.nextNT);
+		C.keydown(90);
 		C.nextNT = 8;
 	}
 }

@@ -29,11 +29,20 @@ public class MenuTests
 	}
 
 	/// <summary>
-	/// Opens a screen with a click outside every box, which chooses nothing.
+	/// Clicks at a point again and again, as a user does, until the screen ends.
 	/// </summary>
-	static System.Threading.Tasks.Task<T> OpenAndClickOutside<T>(System.Func<T> screen)
+	static T ClickUntilDone<T>(System.Threading.Tasks.Task<T> screen, int x, int y)
 	{
-		Press(20, 20);
+		Runtime.Until(() => { Press(x, y); Thread.Sleep(50); G.clickMouse = 0; Thread.Sleep(50); return screen.IsCompleted; });
+		return Runtime.Finish(screen);
+	}
+
+	/// <summary>
+	/// Opens a screen with a click held at a point, which chooses nothing while it is held.
+	/// </summary>
+	static System.Threading.Tasks.Task<T> OpenWithClickAt<T>(System.Func<T> screen, int x, int y)
+	{
+		Press(x, y);
 		System.Threading.Tasks.Task<T> open = Runtime.Run(screen);
 		Thread.Sleep(300);
 		Assert.False(open.IsCompleted);
@@ -44,9 +53,8 @@ public class MenuTests
 	[Fact]
 	public void Settings_ends_only_at_its_back_button()
 	{
-		var screen = OpenAndClickOutside(() => { G.SettingsGame(); return true; });
-		Press(1250, 650);
-		Runtime.Finish(screen);
+		var screen = OpenWithClickAt(() => { G.SettingsGame(); return true; }, 20, 20);
+		ClickUntilDone(screen, 1250, 650);
 	}
 
 	[Fact]
@@ -56,26 +64,23 @@ public class MenuTests
 		for (int level = 1; level <= 5; level++)
 		{
 			G.namePointer = 0;
-			Press(boxes[level - 1, 0], boxes[level - 1, 1]);
-			Assert.True(Runtime.Finish(Runtime.Run(G.ChoiseMap)));
+			Assert.True(ClickUntilDone(Runtime.Run(G.ChoiseMap), boxes[level - 1, 0], boxes[level - 1, 1]));
 			Assert.Equal(level, G.namePointer);
 		}
 		G.namePointer = 0;
-		var screen = OpenAndClickOutside(G.ChoiseMap);
+		// Play's click, held where the first map's box lies.
+		var screen = OpenWithClickAt(G.ChoiseMap, 600, 120);
 		Assert.Equal(0, G.namePointer);
-		Press(1200, 640);
-		Assert.False(Runtime.Finish(screen));
+		Assert.False(ClickUntilDone(screen, 1200, 640));
 		Assert.Equal(0, G.namePointer);
 	}
 
 	[Fact]
 	public void Choosing_a_hero_loads_its_sprites_and_back_chooses_none()
 	{
-		Press(300, 550);
-		Assert.True(Runtime.Finish(Runtime.Run(G.ChoisePlayer)));
+		Assert.True(ClickUntilDone(Runtime.Run(G.ChoisePlayer), 300, 550));
 		Assert.Equal("dog", G.ChPlayer);
-		Press(900, 520);
-		Assert.True(Runtime.Finish(Runtime.Run(G.ChoisePlayer)));
+		Assert.True(ClickUntilDone(Runtime.Run(G.ChoisePlayer), 900, 520));
 		Assert.Equal("cat", G.ChPlayer);
 		System.Array.Clear(LoadTextures.LoadTextures.walkSprite, 0, 10);
 		System.Array.Clear(LoadTextures.LoadTextures.deadSprite, 0, 10);
@@ -84,9 +89,9 @@ public class MenuTests
 		Assert.All(LoadTextures.LoadTextures.deadSprite, Assert.NotNull);
 
 		G.ChPlayer = "";
-		var screen = OpenAndClickOutside(G.ChoisePlayer);
-		Press(1200, 640);
-		Assert.False(Runtime.Finish(screen));
+		// The fifth map's click, held where the dog's box lies.
+		var screen = OpenWithClickAt(G.ChoisePlayer, 470, 590);
+		Assert.False(ClickUntilDone(screen, 1200, 640));
 		Assert.Equal("", G.ChPlayer);
 	}
 }

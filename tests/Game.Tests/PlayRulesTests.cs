@@ -79,7 +79,7 @@ public class PlayRulesTests
 	[Fact]
 	public void Col_lands_on_ground_blocks_sideways_and_lets_scenery_through()
 	{
-		moveObj[] tiles = { new moveObj(Tile, 1, 100, 700, 50, 50), new moveObj(Tile, 5, 200, 650, 50, 50) };
+		moveObj[] tiles = { new moveObj(Tile, 1, 100, 700, 50, 50), new moveObj(Tile, 5, 200, 650, 50, 50), new moveObj(Tile, 1, 300, 550, 50, 150) };
 		var falling = new moveObj(Tile, 10, 110, 640, 20, 70) { movementY = 3 };
 		falling.Col(0, ref tiles, 's', 1);
 		Assert.Equal(630, falling.y);
@@ -89,6 +89,13 @@ public class PlayRulesTests
 		var walking = new moveObj(Tile, 10, 85, 680, 20, 30) { movementX = 5 };
 		walking.Col(1, ref tiles, 's', 1);
 		Assert.Equal(80, walking.x);
+		// A wall taller than the mover blocks it, and a tile above stops a jump.
+		walking = new moveObj(Tile, 10, 285, 650, 20, 30) { movementX = 5 };
+		walking.Col(1, ref tiles, 's', 1);
+		Assert.Equal(280, walking.x);
+		var jumping = new moveObj(Tile, 10, 110, 740, 20, 30) { movementY = -3 };
+		jumping.Col(0, ref tiles, 's', 1);
+		Assert.Equal(750, jumping.y);
 
 		var passing = new moveObj(Tile, 10, 190, 640, 20, 40) { movementX = 5, movementY = 3 };
 		passing.Col(1, ref tiles, 's', 1);

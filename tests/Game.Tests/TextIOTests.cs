@@ -31,6 +31,11 @@ public class TextIOTests
 		io.write(new string('x', width * 3 / 2 / GraphABC.GraphABC.TextWidth("x")));
 		Assert.Equal(1 + 2 * line, Impl.writecoords.Y);
 		Assert.InRange(Impl.writecoords.X, 2, width);
+
+		// A cursor past the right edge, as after the window is made narrower, starts a new line.
+		Impl.writecoords = new Point(width + 50, 1);
+		io.write("Hello");
+		Assert.Equal(new Point(GraphABC.GraphABC.TextWidth("Hello"), 1 + line), Impl.writecoords);
 	}
 
 	/// <summary>
