@@ -343,7 +343,7 @@ namespace ConstructorMap_implementation______
 			}
 		}
 		
-		public static void ResetState()
+		public static void InvokeModuleInit()
 		{
 		}
 		

@@ -329,16 +329,16 @@ namespace Game
 				PABCSystem.PABCSystem.IsConsoleApplication = false;
 				PABCSystem.PABCSystem.__CONFIG__.Add("locale", @"ru");
 				PABCSystem.PABCSystem.__CONFIG__.Add("full_locale", @"ru-RU");
-				PABCSystem_implementation______.PABCSystem_implementation______.ec();
-				PABCExtensions_implementation______.PABCExtensions_implementation______.ef();
-				__RedirectIOMode_implementation______.__RedirectIOMode_implementation______.eg();
-				GraphABCHelper_implementation______.GraphABCHelper_implementation______.eh();
+				PABCSystem_implementation______.PABCSystem_implementation______.InvokeModuleInit();
+				PABCExtensions_implementation______.PABCExtensions_implementation______.InvokeModuleInit();
+				__RedirectIOMode_implementation______.__RedirectIOMode_implementation______.InvokeModuleInit();
+				GraphABCHelper_implementation______.GraphABCHelper_implementation______.InvokeModuleInit();
 				GraphABC_implementation______.GraphABC_implementation______.InvokeModuleInit();
 				LoadTextures_implementation______.LoadTextures_implementation______.ResizeSpriteArrays();
-				PAWN_implementation______.PAWN_implementation______.ReservedPawnStep();
-				ConstructorMap_implementation______.ConstructorMap_implementation______.ResetState();
-				LoadMap_implementation______.LoadMap_implementation______.ResetLoadState();
-				PlayGame_implementation______.PlayGame_implementation______.Placeholder();
+				PAWN_implementation______.PAWN_implementation______.InvokeModuleInit();
+				ConstructorMap_implementation______.ConstructorMap_implementation______.InvokeModuleInit();
+				LoadMap_implementation______.LoadMap_implementation______.InvokeModuleInit();
+				PlayGame_implementation______.PlayGame_implementation______.InvokeModuleInit();
 			}
 		}
 

@@ -16,7 +16,7 @@ namespace LoadMap_implementation______
 		//Объявление переменной временной карты
 		public static LoadMap.LoadTile tempMap;
 		
-		public static void ResetLoadState()
+		public static void InvokeModuleInit()
 		{
 		}
 		

@@ -25,10 +25,10 @@ public class LoadTextures
     {
         for (int i = 0;i <= 9;i++)
         {
-            walkSprite[i] = new GraphABC.Picture(PABCSystem.PABCSystem.ea("Data\\Players\\" + name + "\\Walk (", i + 1) + ").png");
-            jumpSprite[i] = new GraphABC.Picture(PABCSystem.PABCSystem.ea("Data\\Players\\" + name + "\\Jump (", i + 1) + ").png");
-            idleSprite[i] = new GraphABC.Picture(PABCSystem.PABCSystem.ea("Data\\Players\\" + name + "\\Idle (", i + 1) + ").png");
-            deadSprite[i] = new GraphABC.Picture(PABCSystem.PABCSystem.ea("Data\\Players\\" + name + "\\Dead (", i + 1) + ").png");
+            walkSprite[i] = new GraphABC.Picture("Data\\Players\\" + name + "\\Walk (" + (i + 1) + ").png");
+            jumpSprite[i] = new GraphABC.Picture("Data\\Players\\" + name + "\\Jump (" + (i + 1) + ").png");
+            idleSprite[i] = new GraphABC.Picture("Data\\Players\\" + name + "\\Idle (" + (i + 1) + ").png");
+            deadSprite[i] = new GraphABC.Picture("Data\\Players\\" + name + "\\Dead (" + (i + 1) + ").png");
         }
     }
     
@@ -36,10 +36,10 @@ public class LoadTextures
     {
         // Frame index is the rounded slide modulo the frame count. For example, slide 12.6 with 10
         // frames gives 13 % 10 = 3. A negative slide gives a negative index.
-        int CurrentPlayer = PABCSystem.PABCSystem.Round(slide) % PABCSystem.PABCSystem.Length(current);
+        int currentFrame = PABCSystem.PABCSystem.Round(slide) % PABCSystem.PABCSystem.Length(current);
         // Facing the other way, the frame is drawn with width -70 to mirror it, and the anchor
         // moves from x-18 to x+45.
-        if (LR) current[CurrentPlayer].Draw(PABCSystem.PABCSystem.Round(x) - 18, PABCSystem.PABCSystem.Round(y), 70, 70); else current[CurrentPlayer].Draw(PABCSystem.PABCSystem.Round(x) + 45, PABCSystem.PABCSystem.Round(y), -70, 70);
+        if (LR) current[currentFrame].Draw(PABCSystem.PABCSystem.Round(x) - 18, PABCSystem.PABCSystem.Round(y), 70, 70); else current[currentFrame].Draw(PABCSystem.PABCSystem.Round(x) + 45, PABCSystem.PABCSystem.Round(y), -70, 70);
     }
     
     public static void PlayingDeadSprite()

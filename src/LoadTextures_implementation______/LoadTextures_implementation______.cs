@@ -26,8 +26,8 @@ public static void ResizeSpriteArrays()
 	    for (int i = 0;i <= 9;i++)
 	        {
 	            // Enemy frames use the same 1 to 10 numbering as the player frames.
-	            LoadTextures.LoadTextures.walkSpriteEnemyF[i] = new GraphABC.Picture(PABCSystem.PABCSystem.ea("Data\\GameFiles\\Enemy\\female\\Walk (", i + 1) + ").png");
-	            LoadTextures.LoadTextures.walkSpriteEnemyM[i] = new GraphABC.Picture(PABCSystem.PABCSystem.ea("Data\\GameFiles\\Enemy\\male\\Walk (", i + 1) + ").png");
+	            LoadTextures.LoadTextures.walkSpriteEnemyF[i] = new GraphABC.Picture("Data\\GameFiles\\Enemy\\female\\Walk (" + (i + 1) + ").png");
+	            LoadTextures.LoadTextures.walkSpriteEnemyM[i] = new GraphABC.Picture("Data\\GameFiles\\Enemy\\male\\Walk (" + (i + 1) + ").png");
 	        }
 	    
 	    }

@@ -28,7 +28,7 @@ public class PAWN_implementation______
 /// <summary>
 /// Empty; calling it has no effect.
 /// </summary>
-public static void ReservedPawnStep()
+public static void InvokeModuleInit()
 	    {
 	    }
 }

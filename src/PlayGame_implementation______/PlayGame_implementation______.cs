@@ -339,7 +339,7 @@ namespace PlayGame_implementation______
             }
             PlayGame.PlayGame.lengthBonus += length + 1;
         }
-        public static void Placeholder()
+        public static void InvokeModuleInit()
         {
             return;
         }

@@ -371,7 +371,7 @@ namespace GraphABCHelper_implementation______
 		/// <summary>
 		/// The helper unit's brush and pen are set when the form is built (InitForm).
 		/// </summary>
-		public static void eh()
+		public static void InvokeModuleInit()
 		{
 		}
 	}

@@ -61,14 +61,6 @@ namespace PABCSystem
 			return s.Length > n ? s.Substring(0, n) : s;
 		}
 
-		/// <summary>
-		/// The string followed by the number.
-		/// </summary>
-		public static string ea(string s, int n)
-		{
-			return s + n;
-		}
-
 		public static string _ObjectToString(object obj)
 		{
 			return Convert.ToString(obj);
@@ -275,7 +267,7 @@ namespace PABCSystem_implementation______
 		/// <summary>
 		/// Starts the system unit: Milliseconds counts from here.
 		/// </summary>
-		public static void ec()
+		public static void InvokeModuleInit()
 		{
 			PABCSystem.PABCSystem.ProgramTime.Restart();
 		}
@@ -289,7 +281,7 @@ namespace PABCExtensions_implementation______
 		/// <summary>
 		/// The extensions unit holds nothing that this program starts.
 		/// </summary>
-		public static void ef()
+		public static void InvokeModuleInit()
 		{
 		}
 	}
@@ -302,7 +294,7 @@ namespace __RedirectIOMode_implementation______
 		/// <summary>
 		/// The IO redirection unit holds nothing that this program starts.
 		/// </summary>
-		public static void eg()
+		public static void InvokeModuleInit()
 		{
 		}
 	}
