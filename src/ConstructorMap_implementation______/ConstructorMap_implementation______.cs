@@ -259,10 +259,9 @@ namespace ConstructorMap_implementation______
 			}
 			PABCSystem.PABCSystem.Close(FileTemp);
 			PABCSystem.PABCSystem.Reset(FileTemp);
-			var filenameCount = allTile == null ? 0 : allTile.Length;
-			var iterationFile = countValue;
-			Array.Resize(ref allTile, iterationFile);
-			for(var i = filenameCount; i < iterationFile; i++)
+			var oldLength = allTile == null ? 0 : allTile.Length;
+			Array.Resize(ref allTile, countValue);
+			for(var i = oldLength; i < countValue; i++)
 				allTile[i] = new ConstructorMap.TileEntry();
 			countValue = 0;
 			while(PABCSystem.PABCSystem.Eof(FileTemp) == false)
@@ -320,10 +319,9 @@ namespace ConstructorMap_implementation______
 				AllStr += 1;
 			}
 			PABCSystem.PABCSystem.Reset(TempFile);
-			var count = str == null ? 0 : str.Length;
-			var iterationFile = AllStr;
-			Array.Resize(ref str, iterationFile);
-			for(var i = count; i < iterationFile; i++)
+			var oldLength = str == null ? 0 : str.Length;
+			Array.Resize(ref str, AllStr);
+			for(var i = oldLength; i < AllStr; i++)
 				if(str[i] == null || str[i] == "")
 					str[i] = "";
 			AllStr = 0;

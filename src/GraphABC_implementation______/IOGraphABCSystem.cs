@@ -19,15 +19,9 @@ public class IOGraphABCSystem : IOStandardSystem
 		InitializeIO();
 		// The buffer reset takes the ControlCanvas lock, the same lock write takes, so it cannot
 		// overlap with drawing.
-		object obj2 = GraphABC_implementation______.ControlCanvas;
-		Monitor.Enter(obj2);
-		try
+		lock (GraphABC_implementation______.ControlCanvas)
 		{
 			GraphABC_implementation______.readbuffer = "";
-		}
-		finally
-		{
-			Monitor.Exit(obj2);
 		}
 	}
 	public override void write(object obj)
@@ -45,8 +39,7 @@ public class IOGraphABCSystem : IOStandardSystem
 		// below relies on the buffer holding input once it resumes.
 		if (GraphABC_implementation______.readbuffer.Length == 0)
 		{
-			object[] args = new object[0];
-			GraphABC.GraphABC.MainForm().Invoke(new ag(GraphABC_implementation______.SetIOPanelVisible), args);
+			GraphABC.GraphABC.MainForm().Invoke(new ReadSymbolShowCallback(GraphABC_implementation______.SetIOPanelVisible));
 			GraphABC_implementation______.MainThread.Suspend();
 		}
 		char result = GraphABC_implementation______.readbuffer[0];
@@ -58,11 +51,10 @@ public class IOGraphABCSystem : IOStandardSystem
 	{
 		if (GraphABC_implementation______.readbuffer.Length == 0)
 		{
-			object[] args = new object[0];
-			GraphABC.GraphABC.MainForm().Invoke(new ah(GraphABC_implementation______.SetIOPanelVisible), args);
+			GraphABC.GraphABC.MainForm().Invoke(new PeekShowCallback(GraphABC_implementation______.SetIOPanelVisible));
 			GraphABC_implementation______.MainThread.Suspend();
 		}
-		return (int)GraphABC_implementation______.readbuffer[0];
+		return GraphABC_implementation______.readbuffer[0];
 	}
 	public class OutputWriter
 	{
@@ -78,15 +70,9 @@ public class IOGraphABCSystem : IOStandardSystem
 			OutputWriter context = new OutputWriter();
 			context.obj = obj;
 			string s = PABCSystem.PABCSystem._ObjectToString(context.obj);
-			object obj2 = GraphABC_implementation______.ControlCanvas;
-			Monitor.Enter(obj2);
-			try
+			lock (GraphABC_implementation______.ControlCanvas)
 			{
 				OutputWriter.LineWriter.InternalWrite(owner, context, s);
-			}
-			finally
-			{
-				Monitor.Exit(obj2);
 			}
 		}
 		public class WidthMeasurer
@@ -107,48 +93,47 @@ public class IOGraphABCSystem : IOStandardSystem
 			/// </summary>
 			public static int CountSymBeforeDivision(IOGraphABCSystem owner, OutputWriter writer, string s)
 			{
-				WidthMeasurer context = new WidthMeasurer(writer);
 				int width = GraphABC.GraphABC.TextWidth(s);
-				int num = GraphABC.GraphABC.Window().Width - GraphABC_implementation______.writecoords.X;
-				int num2;
-				if (num <= 0)
+				int room = GraphABC.GraphABC.Window().Width - GraphABC_implementation______.writecoords.X;
+				int count;
+				if (room <= 0)
 				{
-					num2 = 0;
+					count = 0;
 				}
-				else if (width > num)
+				else if (width > room)
 				{
 					// The first guess scales by room over full text width. For example, 20
 					// characters measuring 200 px with 50 px left gives Round(20*50/200) = 5. The
 					// loops below then correct it by measuring prefixes.
-					int num3 = PABCSystem.PABCSystem.Round((double)(PABCSystem.PABCSystem.Length(s) * num) / (double)GraphABC.GraphABC.TextWidth(s));
-					if (num3 > PABCSystem.PABCSystem.Length(s)) num3 = PABCSystem.PABCSystem.Length(s);
-					width = GraphABC.GraphABC.TextWidth(s.Substring(0, num3));
-					if (width > num)
+					int fit = PABCSystem.PABCSystem.Round((double)(PABCSystem.PABCSystem.Length(s) * room) / GraphABC.GraphABC.TextWidth(s));
+					if (fit > PABCSystem.PABCSystem.Length(s)) fit = PABCSystem.PABCSystem.Length(s);
+					width = GraphABC.GraphABC.TextWidth(s.Substring(0, fit));
+					if (width > room)
 					{
-						while (width > num)
+						while (width > room)
 						{
-							num3--;
-							width = GraphABC.GraphABC.TextWidth(s.Substring(0, num3));
+							fit--;
+							width = GraphABC.GraphABC.TextWidth(s.Substring(0, fit));
 						}
 					}
-					else if (width != num)
+					else if (width != room)
 					{
-						while (num3 < PABCSystem.PABCSystem.Length(s) && width < num)
+						while (fit < PABCSystem.PABCSystem.Length(s) && width < room)
 						{
-							num3++;
-							width = GraphABC.GraphABC.TextWidth(s.Substring(0, num3));
+							fit++;
+							width = GraphABC.GraphABC.TextWidth(s.Substring(0, fit));
 						}
 						// The growing loop ends one character past the fit when its last step
 						// overshoots, so step back one.
-						if (width > num) num3--;
+						if (width > room) fit--;
 					}
-					num2 = num3;
+					count = fit;
 				}
 				else
 				{
-					num2 = PABCSystem.PABCSystem.Length(s);
+					count = PABCSystem.PABCSystem.Length(s);
 				}
-				return num2;
+				return count;
 			}
 		}
 		public class LineWriter
@@ -165,30 +150,29 @@ public class IOGraphABCSystem : IOStandardSystem
 			}
 			public static void InternalWrite(IOGraphABCSystem owner, OutputWriter writer, string s)
 			{
-				LineWriter context = new LineWriter(writer);
-				int num = WidthMeasurer.CountSymBeforeDivision(owner, context.Writer, s);
-				if (num == PABCSystem.PABCSystem.Length(s))
+				int fit = WidthMeasurer.CountSymBeforeDivision(owner, writer, s);
+				if (fit == PABCSystem.PABCSystem.Length(s))
 				{
 					// Drawn one pixel up and left of writecoords, then X advances by the drawn
 					// width minus one.
 					GraphABC.GraphABC.TextOut(GraphABC_implementation______.writecoords.X - 1, GraphABC_implementation______.writecoords.Y - 1, s);
-					int num2 = GraphABC.GraphABC.TextWidth(s) - 1;
-					GraphABC_implementation______.writecoords.X = GraphABC_implementation______.writecoords.X + num2;
+					int advance = GraphABC.GraphABC.TextWidth(s) - 1;
+					GraphABC_implementation______.writecoords.X = GraphABC_implementation______.writecoords.X + advance;
 				}
 				else
 				{
 					// The part that does not fit goes to the next line, and the recursion keeps
 					// splitting until a piece fits.
-					string text = s.Substring(num, s.Length - num);
-					s = s.Substring(0, num);
+					string text = s.Substring(fit, s.Length - fit);
+					s = s.Substring(0, fit);
 					GraphABC.GraphABC.TextOut(GraphABC_implementation______.writecoords.X - 1, GraphABC_implementation______.writecoords.Y - 1, s);
 					GraphABC_implementation______.NextLine();
-					InternalWrite(owner, context.Writer, text);
+					InternalWrite(owner, writer, text);
 				}
 			}
 		}
 	}
 }
-public delegate void ag();
-public delegate void ah();
+public delegate void ReadSymbolShowCallback();
+public delegate void PeekShowCallback();
 }

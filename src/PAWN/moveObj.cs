@@ -36,10 +36,10 @@ namespace PAWN
             // 255 means no overlap. Each match overwrites result, so the last overlapping index
             // wins.
             byte result = 255;
-            int num = tileObj.Length - 1;
-            for (int i = 0; i <= num; i++)
+            int last = tileObj.Length - 1;
+            for (int i = 0; i <= last; i++)
             {
-                if (x + (double)width > tileObj[i].x && x < tileObj[i].x + (double)tileObj[i].width && y + (double)height > tileObj[i].y && y < tileObj[i].y + (double)tileObj[i].height) result = (byte)i;
+                if (x + width > tileObj[i].x && x < tileObj[i].x + tileObj[i].width && y + height > tileObj[i].y && y < tileObj[i].y + tileObj[i].height) result = (byte)i;
             }
             return result;
         }
@@ -100,32 +100,32 @@ namespace PAWN
         /// </summary>
         public void Col(int dir, ref moveObj[] tileObj, char wts, double time)
         {
-            int num = tileObj.Length - 1;
-            for (int i = 0; i <= num; i++)
+            int last = tileObj.Length - 1;
+            for (int i = 0; i <= last; i++)
             {
-                if (tileObj[i].state < 5 && x + (double)width > tileObj[i].x && x < tileObj[i].x + (double)tileObj[i].width && y + (double)height > tileObj[i].y && y < tileObj[i].y + (double)tileObj[i].height)
+                if (tileObj[i].state < 5 && x + width > tileObj[i].x && x < tileObj[i].x + tileObj[i].width && y + height > tileObj[i].y && y < tileObj[i].y + tileObj[i].height)
                 {
                     // Snaps the object flush against the side it was moving into.
                     if (dir == 1 && movementX > 0.0)
                     {
-                        x = (double)tileObj[i].x - (double)width;
+                        x = tileObj[i].x - width;
                     }
 
                     if (dir == 1 && movementX < 0.0)
                     {
-                        x = (double)tileObj[i].x + (double)tileObj[i].width;
+                        x = tileObj[i].x + tileObj[i].width;
                     }
                     // Landing on a tile stops the fall. This is the only place onGround becomes
                     // true.
                     if (dir == 0 && movementY > 0.0)
                     {
-                        y = (double)tileObj[i].y - (double)height;
+                        y = tileObj[i].y - height;
                         movementY = 0;
                         onGround = true;
                     }
                     if (dir == 0 && movementY < 0.0)
                     {
-                        y = (double)tileObj[i].y + (double)tileObj[i].height;
+                        y = tileObj[i].y + tileObj[i].height;
                         movementY = 0;
                     }
                 }
@@ -133,7 +133,6 @@ namespace PAWN
         }
         public void Update(ref moveObj[] masObj, double time, ref char wts)
         {
-            moveObj __with1__ = this;
             // onGround is cleared every step and set again only if the vertical pass lands.
             onGround = false;
             // Gravity: vertical speed grows by 2 per time unit.
@@ -141,28 +140,28 @@ namespace PAWN
             // X is moved and resolved before Y, so each collision pass knows which axis caused the
             // overlap.
             x = x + movementX * time;
-            __with1__.Col(1, ref masObj, wts, time);
+            Col(1, ref masObj, wts, time);
             y = y + movementY * time;
-            __with1__.Col(0, ref masObj, wts, time);
+            Col(0, ref masObj, wts, time);
         }
 
         public void MoveObj(double time)
         {
-            double num;
+            double speed;
             // Patrol speed by state: 5 for state 2, 0.5 for states 0 and 9, 2 otherwise.
             if (this.state == 2)
             {
-                num = 5L;
+                speed = 5;
             }
             else
             {
                 if (this.state == 0 || this.state == 9)
                 {
-                    num = 0.5;
+                    speed = 0.5;
                 }
                 else
                 {
-                    num = 2L;
+                    speed = 2;
                 }
             }
             if (this.x != this.toX)
@@ -177,11 +176,11 @@ namespace PAWN
                     {
                         // From the first turn on, speed is the state's speed rather than the
                         // initial 5.
-                        movementX = (-num);
+                        movementX = -speed;
                     }
                     else
                     {
-                        movementX = num;
+                        movementX = speed;
                     }
                     double q = toX;
                     toX = fromX;
@@ -198,11 +197,11 @@ namespace PAWN
                 {
                     if (movementY > 0)
                     {
-                        movementY = (-num);
+                        movementY = -speed;
                     }
                     else
                     {
-                        movementY = num;
+                        movementY = speed;
                     }
                     double q = this.toY;
                     toY = fromY;
@@ -238,12 +237,11 @@ namespace PAWN
         }
         public void ColForTake(ref moveObj[] tileObj,char wts, double time)
         {
-            bool flag = true;
-            int num = tileObj.Length - 1;
-            for (int i = 0; i <= num; i++)
+            int last = tileObj.Length - 1;
+            for (int i = 0; i <= last; i++)
             {
                 // An item is taken only if it is on ground and the player overlaps its upper half.
-                if ((tileObj[i] != null) && x + (double)width > tileObj[i].x && x < tileObj[i].x + (double)tileObj[i].width && y + (double)height > tileObj[i].y && y < tileObj[i].y + (double)tileObj[i].height - (double)tileObj[i].height / 2.0 && flag && tileObj[i].onGround)
+                if ((tileObj[i] != null) && x + width > tileObj[i].x && x < tileObj[i].x + tileObj[i].width && y + height > tileObj[i].y && y < tileObj[i].y + tileObj[i].height - tileObj[i].height / 2.0 && tileObj[i].onGround)
                 {
                     // Taken items are set to null rather than removed, so the array length and the
                     // other indices stay the same. This loop skips null slots.

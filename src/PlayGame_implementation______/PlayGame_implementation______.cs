@@ -124,7 +124,6 @@ namespace PlayGame_implementation______
         /// </summary>
         public static void Animation()
         {
-            bool t = true;
             PlayGame.PlayGame.zTime += PlayGame.PlayGame.time; // Для анимации ходьбы и прыжка
             var centerX = 0.0;
             var centerY = 0.0;
@@ -136,7 +135,7 @@ namespace PlayGame_implementation______
                     LoadMap.LoadMap.bonusOBJ[i].Update(ref LoadMap.LoadMap.mapLoaded, PlayGame.PlayGame.time, ref PlayGame.PlayGame.MoveState);
                     LoadMap.LoadMap.bonusOBJ[i].image.Draw(PABCSystem.PABCSystem.Round(LoadMap.LoadMap.bonusOBJ[i].x - PlayGame.PlayGame.offsetX), PABCSystem.PABCSystem.Round(LoadMap.LoadMap.bonusOBJ[i].y), LoadMap.LoadMap.bonusOBJ[i].width, LoadMap.LoadMap.bonusOBJ[i].height);
                     // A mushroom stops sliding sideways once it lands.
-                    if (LoadMap.LoadMap.bonusOBJ[i].onGround == t)
+                    if (LoadMap.LoadMap.bonusOBJ[i].onGround)
                         LoadMap.LoadMap.bonusOBJ[i].movementX = 0;
                 }
             }
@@ -286,7 +285,7 @@ namespace PlayGame_implementation______
                 if (PlayGame.PlayGame.MoveState == 'w')
                     LoadTextures.LoadTextures.PlayingSprite(ref LoadTextures.LoadTextures.walkSprite, PlayGame.PlayGame.zTime, PlayGame.PlayGame.player.x - PlayGame.PlayGame.offsetX, PlayGame.PlayGame.player.y, PlayGame.PlayGame.FacingRight);
                 // Once back on the ground, any state other than walking falls back to standing.
-                if ((PlayGame.PlayGame.MoveState != 'w') && (PlayGame.PlayGame.player.onGround == t))
+                if ((PlayGame.PlayGame.MoveState != 'w') && PlayGame.PlayGame.player.onGround)
                     PlayGame.PlayGame.MoveState = 's';
                 if (PlayGame.PlayGame.MoveState == 's') // Если не бег и не прыжок, то при любом нажатии будет анимация бега
                     LoadTextures.LoadTextures.PlayingSprite(ref LoadTextures.LoadTextures.idleSprite, PlayGame.PlayGame.zTime, PlayGame.PlayGame.player.x - PlayGame.PlayGame.offsetX, PlayGame.PlayGame.player.y, PlayGame.PlayGame.FacingRight);
