@@ -64,19 +64,18 @@ namespace ConstructorMap_implementation______
 		{
 			switch(key)
 			{
-				// 27 is Escape. It only sets a flag that the caller's loop checks.
-				case 27:
+				// Escape only sets a flag that the caller's loop checks.
+				case (int)System.Windows.Forms.Keys.Escape:
 					exitConstructor = true;
 					break;
-				// 112 is F1. It toggles pause, which keeps PauseGame looping until F1 is pressed
-				// again.
-				case 112:
+				// F1 toggles pause, which keeps PauseGame looping until F1 is pressed again.
+				case (int)System.Windows.Forms.Keys.F1:
 					if(pause)
 						pause = false;
 					else
 						pause = true;
 					break;
-				case 90:
+				case (int)System.Windows.Forms.Keys.Z:
 					// The direction toggle only applies while the current tile has state 2.
 					if(Tiles.NullBasedArray[nextNT - 1].state == 2)
 					if(isVertical)
@@ -84,31 +83,31 @@ namespace ConstructorMap_implementation______
 					else
 						isVertical = true;
 					break;
-				case 82:
+				case (int)System.Windows.Forms.Keys.R:
 					// R and F change the path length by 12.5 per press, only on row 3 and never
 					// for state 3 tiles.
 					if(nextLine == 3 && Tiles.NullBasedArray[nextNT - 1].state != 3)
 						toPoint += 12.5;
 					break;
-				case 70:
+				case (int)System.Windows.Forms.Keys.F:
 					if(nextLine == 3 && Tiles.NullBasedArray[nextNT - 1].state != 3)
 						toPoint += -12.5;
 					break;
-				case 37:
+				case (int)System.Windows.Forms.Keys.Left:
 					offsetX -= 50;
 					break;
-				case 39:
+				case (int)System.Windows.Forms.Keys.Right:
 					offsetX += 50;
 					break;
 				// Backspace steps back one slot. The guard stops nextNT at 1, so the other cases'
 				// nextNT-1 stays a slot.
-				case 8:
+				case (int)System.Windows.Forms.Keys.Back:
 					if(nextNT > 1)
 						nextNT -= 1;
 					break;
 				// In palette mode D cycles right within the current row and wraps from last to
 				// first. In placement mode it moves the tile 25 px right.
-				case 68:
+				case (int)System.Windows.Forms.Keys.D:
 					if(addT == false)
 					{
 						chTile += 1;
@@ -118,7 +117,7 @@ namespace ConstructorMap_implementation______
 					else
 						Tiles.NullBasedArray[nextNT - 1].x += 25;
 					break;
-				case 65:
+				case (int)System.Windows.Forms.Keys.A:
 					if(addT == false)
 					{
 						chTile -= 1;
@@ -130,7 +129,7 @@ namespace ConstructorMap_implementation______
 					break;
 				// In palette mode W cycles rows 1→2→3→1 and resets the selection to the row's
 				// first tile. In placement mode it moves the tile up.
-				case 87:
+				case (int)System.Windows.Forms.Keys.W:
 					if(addT == false)
 					{
 						if(nextLine <= 2)
@@ -142,7 +141,7 @@ namespace ConstructorMap_implementation______
 					else
 						Tiles.NullBasedArray[nextNT - 1].y -= 25;
 					break;
-				case 83:
+				case (int)System.Windows.Forms.Keys.S:
 					if(addT == false)
 					{
 						if(nextLine > 1)
@@ -154,7 +153,7 @@ namespace ConstructorMap_implementation______
 					else
 						Tiles.NullBasedArray[nextNT - 1].y += 25;
 					break;
-				case 32:
+				case (int)System.Windows.Forms.Keys.Space:
 					if(addT == false)
 					{
 						// Capped at 1500 slots. At the cap, pressing Space again overwrites the
@@ -235,7 +234,7 @@ namespace ConstructorMap_implementation______
 					}
 					break;
 				// Enter ends map editing by clearing doMap.
-				case 13:
+				case (int)System.Windows.Forms.Keys.Enter:
 					doMap = false;
 					break;
 			}

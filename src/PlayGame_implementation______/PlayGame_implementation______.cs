@@ -15,24 +15,16 @@ namespace PlayGame_implementation______
     {
         public static void keydown(int key) // можно записать только целочисленное выражение
         {
-            // Keys: 27 quits the map, 32 jumps, 112 toggles pause, 69 interacts with a tile, 68
-            // moves right and 65 moves left.
+            // Keys: Esc quits the map, Space jumps, F1 toggles pause, E interacts with a tile, D
+            // moves right and A moves left.
             switch (key)
             {
-                case 27:
+                case (int)Keys.Escape:
                     {
                         PlayGame.PlayGame.exitGame = true;
                         break;
                     }
-                case 28:
-                    break;
-                case 29:
-                    break;
-                case 30:
-                    break;
-                case 31:
-                    break;
-                case 32:
+                case (int)Keys.Space:
                     {
                         // A jump is only allowed from the ground. The -19 upward speed is applied
                         // once and onGround is cleared, so holding the key does not repeat the
@@ -44,14 +36,14 @@ namespace PlayGame_implementation______
                         }
                         break;
                     }
-                case 112:
+                case (int)Keys.F1:
                     {
                         if (PlayGame.PlayGame.pause == true)
                             PlayGame.PlayGame.pause = false;
                         else PlayGame.PlayGame.pause = true;
                         break;
                     }
-                case 69: // Взаимодействие с Т/С (выключатели и т.д.)
+                case (int)Keys.E: // Взаимодействие с Т/С (выключатели и т.д.)
                     {
                         PlayGame.PlayGame.whatTile = PlayGame.PlayGame.player.WhatTileNow(ref LoadMap.LoadMap.mapInteraction);
                         // 255 is the value for no interactive tile under the player.
@@ -72,18 +64,14 @@ namespace PlayGame_implementation______
                         }
                         break;
                     }
-                case 66:
-                    break;
-                case 67:
-                    break;
-                case 68: // Движение вправо
+                case (int)Keys.D: // Движение вправо
                     {
                         PlayGame.PlayGame.player.movementX = 12;
                         PlayGame.PlayGame.MoveState = 'w';
                         PlayGame.PlayGame.FacingRight = true;
                         break;
                     }
-                case 65: // Движение влево
+                case (int)Keys.A: // Движение влево
                     {
                         PlayGame.PlayGame.player.movementX = -12;
                         PlayGame.PlayGame.MoveState = 'w';
@@ -99,17 +87,13 @@ namespace PlayGame_implementation______
             // other key is still held.
             switch (key)
             {
-                case 66:
-                    break;
-                case 67:
-                    break;
-                case 68: // Обнуление передвижения вправо
+                case (int)Keys.D: // Обнуление передвижения вправо
                     {
                         PlayGame.PlayGame.player.movementX = 0;
                         PlayGame.PlayGame.MoveState = 's';
                         break;
                     }
-                case 65: // Обнуление передвижения влево
+                case (int)Keys.A: // Обнуление передвижения влево
                     {
                         PlayGame.PlayGame.player.movementX = 0;
                         PlayGame.PlayGame.MoveState = 's';
