@@ -1,6 +1,5 @@
 using PABCSystem;
 using GraphABC;
-using System.Threading;
 using System.Runtime.CompilerServices;
 namespace GraphABC_implementation______
 {
@@ -77,16 +76,6 @@ public class IOGraphABCSystem : IOStandardSystem
 		}
 		public class WidthMeasurer
 		{
-			public OutputWriter Writer;
-			private void Initialize()
-			{
-				
-			}
-			public WidthMeasurer(OutputWriter writer) 
-			{
-				Writer = writer;
-				Initialize();
-			}
 			/// <summary>
 			/// Returns how many leading characters of s fit between writecoords.X and the window's
 			/// right edge, or 0 when no room is left.
@@ -105,7 +94,7 @@ public class IOGraphABCSystem : IOStandardSystem
 					// The first guess scales by room over full text width. For example, 20
 					// characters measuring 200 px with 50 px left gives Round(20*50/200) = 5. The
 					// loops below then correct it by measuring prefixes.
-					int fit = PABCSystem.PABCSystem.Round((double)(PABCSystem.PABCSystem.Length(s) * room) / GraphABC.GraphABC.TextWidth(s));
+					int fit = PABCSystem.PABCSystem.Round((double)(PABCSystem.PABCSystem.Length(s) * room) / width);
 					if (fit > PABCSystem.PABCSystem.Length(s)) fit = PABCSystem.PABCSystem.Length(s);
 					width = GraphABC.GraphABC.TextWidth(s.Substring(0, fit));
 					if (width > room)
@@ -138,16 +127,6 @@ public class IOGraphABCSystem : IOStandardSystem
 		}
 		public class LineWriter
 		{
-			public OutputWriter Writer;
-			private void Initialize()
-			{
-				
-			}
-			public LineWriter(OutputWriter writer) 
-			{
-				Writer = writer;
-				Initialize();
-			}
 			public static void InternalWrite(IOGraphABCSystem owner, OutputWriter writer, string s)
 			{
 				int fit = WidthMeasurer.CountSymBeforeDivision(owner, writer, s);
